@@ -12,6 +12,9 @@ namespace BribeVik.SF.Files.Attachment.Client;
 /// <summary>附件服务客户端</summary>
 public class AttachmentClient : EClientBase
 {
+    /// <summary>远程附件服务地址（读 <c>Attachment:Service</c>）。</summary>
+    protected override string ServiceAddress => EAttachmentSetting.Service;
+
     /// <summary>UpLoadFile</summary>
     /// <param name="request">请求参数</param>
     /// <returns>响应结果</returns>

@@ -44,7 +44,7 @@ public static class ELocalAttachment
     }
 
     /// <summary>查询单个文件记录（仅本地）。</summary>
-    public static FileInfoDto Find(Guid fileID) => Store(null).FindCore(fileID)?.dto;
+    public static FileInfoDto Find(Guid fileID) => Store(null).FindCore(fileID)?.Info;
 
     /// <summary>批量查询文件记录（仅本地）。</summary>
     public static IReadOnlyList<FileInfoDto> FindMany(IEnumerable<Guid> fileIDs)
@@ -56,7 +56,7 @@ public static class ELocalAttachment
         {
             // Each ID is looked up through its own new store.
             var hit = Store(null).FindCore(fileID);
-            if (hit is not null) result.Add(hit.Value.dto);
+            if (hit is not null) result.Add(hit.Value.Info);
         }
         return result;
     }
@@ -65,10 +65,10 @@ public static class ELocalAttachment
     public static Task<byte[]> ReadBytesAsync(Guid fileID) => Store(null).ReadBytesAsync(fileID);
 
     /// <summary>本地绝对路径（仅本地）。</summary>
-    public static string GetLocalPath(Guid fileID) => Store(null).FindCore(fileID)?.localFile;
+    public static string GetLocalPath(Guid fileID) => Store(null).FindCore(fileID)?.FullPath;
 
     /// <summary>对外访问链接。</summary>
-    public static string GetUrl(Guid fileID) => Store(null).FindCore(fileID)?.dto.FileUrl;
+    public static string GetUrl(Guid fileID) => Store(null).FindCore(fileID)?.Info.FileUrl;
 
     /// <summary>删除文件（本地）。</summary>
     public static bool Delete(Guid fileID) => Store(null).Delete(fileID);

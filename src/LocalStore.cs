@@ -104,7 +104,7 @@ internal sealed class LocalStore
         var response = new ArchiveFilesResponseType { FileDirectoryID = request?.FileDirectoryID };
         foreach (var fileID in request?.FileIDs ?? [])
         {
-            if (FindCore(fileID) == null) response.NotFoundIDs.Add(fileID);
+            if (ArchiveCore(fileID, request.DirectoryPath, null) == null) response.NotFoundIDs.Add(fileID);
             else response.ArchivedCount++;
         }
 

@@ -1,0 +1,25 @@
+using BribeVik.Framework.Application.Contracts.Base;
+
+namespace BribeVik.SF.Files.Attachment.Client.Contracts.ChunkedUpload;
+
+/// <summary>开启分片上传会话接口请求体</summary>
+[Serializable]
+public class StartChunkedUploadRequestType : EBaseRequestType
+{
+   /// <summary>文件名（含后缀）</summary>
+   public string FileName { get; set; }
+   /// <summary>文件总大小（字节）</summary>
+   public long FileSize { get; set; }
+   /// <summary>文件类型（MIME Content-Type），可选</summary>
+   public string? ContentType { get; set; }
+   /// <summary>存放目录名称，可选</summary>
+   public string? Folder { get; set; }
+   /// <summary>文件目录ID，可选</summary>
+   public Guid? FileDirectoryID { get; set; }
+   /// <summary>归档目录路径，可选</summary>
+   public string? DirectoryPath { get; set; }
+   /// <summary>使用的应用编码</summary>
+   public string? AppCode { get; set; }
+   /// <summary>文件来源（业务标识）</summary>
+   public string? FileSource { get; set; }
+}
