@@ -37,9 +37,7 @@ public class RemoteTests(AttachmentServiceFixture service) : IClassFixture<Attac
     [InlineData("a.txt", 0, "文件内容不能为空")]
     public async Task ChunkedUpLoadFileAsync_RefusesBeforeAnyCall(string name, int length, string message)
     {
-        var client = new AttachmentClient();
-
-        var error = await Assert.ThrowsAsync<EBizException>(() => client.ChunkedUpLoadFileAsync(new() { UpLoadFileInfo = new() { FileName = name, FileBytes = new byte[length] } }));
+        var error = await Assert.ThrowsAsync<EBizException>(() => Client.ChunkedUpLoadFileAsync(new() { UpLoadFileInfo = new() { FileName = name, FileBytes = new byte[length] } }));
         Assert.Equal(message, error.Message);
     }
 
