@@ -300,8 +300,9 @@ internal sealed class LocalStore
         var found = FindCore(fileID);
         if (found == null) return false;
 
-        // The main file is removed first, then the sidecar.
-        TryDelete(found.Value.FullPath);
+        // The main file is removed first, then the sidecar. A main file that cannot be removed
+        // throws, so it is not counted as deleted.
+        File.Delete(found.Value.FullPath);
         TryDelete(MetaPathOf(found.Value.FullPath));
         return true;
     }
@@ -319,9 +320,17 @@ internal sealed class LocalStore
         var (oldPath, entity) = found.Value;
 
         var metaPath = MetaPathOf(oldPath);
-        var meta = File.Exists(metaPath)
-            ? JsonSerializer.Deserialize<LocalFileMeta>(File.ReadAllText(metaPath), MetaJson!) ?? new LocalFileMeta()
-            : new LocalFileMeta();
+        LocalFileMeta meta;
+        try
+        {
+            meta = File.Exists(metaPath)
+                ? JsonSerializer.Deserialize<LocalFileMeta>(File.ReadAllText(metaPath), MetaJson!) ?? new LocalFileMeta()
+                : new LocalFileMeta();
+        }
+        catch (JsonException)
+        {
+            meta = new LocalFileMeta();
+        }
 
         // An explicit time wins, then the upload time from the sidecar, then the disk creation
         // time. The date folders come from this value, so an upload from 2026/05/14 keeps
