@@ -75,7 +75,7 @@ internal sealed class LocalStore
 
     internal GetFileInfoResponseType GetFileInfo(GetFileInfoRequestType request)
     {
-        var entity = FindCore(request?.FileID ?? Guid.Empty)?.Item2
+        var entity = FindCore(request?.FileID ?? Guid.Empty)?.Info
                      ?? throw new EBizException("文件不存在（可能已被删除）");
 
         var response = new GetFileInfoResponseType { FileInfo = entity };
@@ -91,7 +91,7 @@ internal sealed class LocalStore
         foreach (var id in request?.FileIDs ?? [])
         {
             var found = FindCore(id);
-            if (found != null) items.Add(found.Value.Item2);
+            if (found != null) items.Add(found.Value.Info);
         }
 
         var response = new GetFileInfoListResponseType { FileInfos = items };
@@ -129,7 +129,7 @@ internal sealed class LocalStore
 
     internal GetFileAccessUrlResponseType GetFileAccessUrl(GetFileAccessUrlRequestType request)
     {
-        var entity = FindCore(request?.FileID ?? Guid.Empty)?.Item2
+        var entity = FindCore(request?.FileID ?? Guid.Empty)?.Info
                      ?? throw new EBizException("文件不存在（可能已被删除）");
 
         var response = new GetFileAccessUrlResponseType { FileUrl = entity.FileUrl };
