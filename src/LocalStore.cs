@@ -192,7 +192,7 @@ internal sealed class LocalStore
         // FileUrl = BaseUrl + 路径相对片段；若未挂载对应的静态文件服务，落盘成功但 URL 404 —— 调用方自行保证挂载。
         var urlPath = _options.UrlPrefix.TrimEnd('/') + '/' + subPath.Replace('\\', '/') + '/' + storedFileName;
 
-        var entity = new FileInfoDto
+        return new FileInfoDto
         {
             FileID      = fileID,
             FileName    = meta.FileName,
@@ -212,8 +212,6 @@ internal sealed class LocalStore
             CreateBy = string.Empty, CreateID = Guid.Empty, CreateTime = now,
             UpdateBy = string.Empty, UpdateID = Guid.Empty, UpdateTime = now
         };
-
-        return entity;
     }
 
     /// <summary>按 GUID 在文件系统里查找，同时返回磁盘绝对路径与实体。</summary>
@@ -242,7 +240,7 @@ internal sealed class LocalStore
             // time fall back to the disk name, a guess from the extension and the file creation
             // time. Only JsonException is absorbed; I/O errors propagate.
             meta = File.Exists(metaPath)
-                ? JsonSerializer.Deserialize<LocalFileMeta>(File.ReadAllText(metaPath), MetaJson!) ?? new LocalFileMeta()
+                ? JsonSerializer.Deserialize<LocalFileMeta>(File.ReadAllText(metaPath), MetaJson) ?? new LocalFileMeta()
                 : new LocalFileMeta();
         }
         catch (JsonException)
@@ -256,7 +254,7 @@ internal sealed class LocalStore
         // Size is read from the file on disk, not from the sidecar.
         var size = (long)Math.Ceiling(new FileInfo(match).Length / 1024m);
         var ctype = string.IsNullOrWhiteSpace(meta.ContentType)
-            ? GuessContentType(Path.GetExtension(match).ToLowerInvariant())
+            ? GuessContentType(extension)
             : meta.ContentType;
         // The URL follows the path relative to the resolved Root, so after archiving it includes
         // the folder segment.
@@ -324,7 +322,7 @@ internal sealed class LocalStore
         try
         {
             meta = File.Exists(metaPath)
-                ? JsonSerializer.Deserialize<LocalFileMeta>(File.ReadAllText(metaPath), MetaJson!) ?? new LocalFileMeta()
+                ? JsonSerializer.Deserialize<LocalFileMeta>(File.ReadAllText(metaPath), MetaJson) ?? new LocalFileMeta()
                 : new LocalFileMeta();
         }
         catch (JsonException)
@@ -365,8 +363,7 @@ internal sealed class LocalStore
         }
 
         // The entity is rebuilt from disk so FileUrl and StoredPath reflect the new location.
-        entity = FindCore(fileID)?.Info;
-        return entity;
+        return FindCore(fileID)?.Info;
     }
 
     // ---------------------------------------------------------------------------
@@ -399,7 +396,7 @@ internal sealed class LocalStore
 
         // The limit is shown in MB with one decimal: 10485760 bytes shows "10.0MB".
         if (info.FileBytes!.Length > maxBytes)
-            throw new EBizException($"文件大小超过限制（{(double)maxBytes / 1024 / 1024:F1}MB），当前 {(long)info.FileBytes.Length} 字节");
+            throw new EBizException($"文件大小超过限制（{(double)maxBytes / 1024 / 1024:F1}MB），当前 {info.FileBytes.Length} 字节");
     }
 
     /// <summary>
