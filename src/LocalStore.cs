@@ -50,20 +50,20 @@ internal sealed class LocalStore
         // with no files on disk.
         foreach (var item in list) EnsureInfo(item);
 
-        var write = new List<string>();
+        var written = new List<string>();
         var results = new List<FileInfoDto>();
         try
         {
             // Items are saved one at a time, each with its own DateTime.Now, so a batch spanning
             // midnight can land in two date folders.
             foreach (var info in list)
-                results.Add(await SaveAsync(info, DateTime.Now, write));
+                results.Add(await SaveAsync(info, DateTime.Now, written));
         }
         catch
         {
             // 批量里任意一个文件失败 → 把已经写成功的文件也回滚掉。
             // 语义是“全成 or 全败”，避免批量被写了一半的幽灵文件。
-            foreach (var path in write) TryDelete(path);
+            foreach (var path in written) TryDelete(path);
             // Rethrows the original exception after the cleanup.
             throw;
         }
