@@ -232,21 +232,10 @@ internal sealed class LocalStore
             .FirstOrDefault(p => !p.EndsWith(".meta.json", StringComparison.OrdinalIgnoreCase));
         if (match == null) return null;
 
-        var metaPath = MetaPathOf(match);
-        LocalFileMeta meta;
-        try
-        {
-            // A missing or unparsable sidecar yields an empty meta, so the name, content type and
-            // time fall back to the disk name, a guess from the extension and the file creation
-            // time. Only JsonException is absorbed; I/O errors propagate.
-            meta = File.Exists(metaPath)
-                ? JsonSerializer.Deserialize<LocalFileMeta>(File.ReadAllText(metaPath), MetaJson) ?? new LocalFileMeta()
-                : new LocalFileMeta();
-        }
-        catch (JsonException)
-        {
-            meta = new LocalFileMeta();
-        }
+        // A missing or unparsable sidecar yields an empty meta, so the name, content type and
+        // time fall back to the disk name, a guess from the extension and the file creation
+        // time.
+        var meta = ReadMeta(MetaPathOf(match));
 
         var relativePath = Path.GetRelativePath(root, match).Replace('\\', '/');
         var fileName = string.IsNullOrWhiteSpace(meta.FileName) ? Path.GetFileName(match) : meta.FileName;
@@ -318,17 +307,7 @@ internal sealed class LocalStore
         var (oldPath, entity) = found.Value;
 
         var metaPath = MetaPathOf(oldPath);
-        LocalFileMeta meta;
-        try
-        {
-            meta = File.Exists(metaPath)
-                ? JsonSerializer.Deserialize<LocalFileMeta>(File.ReadAllText(metaPath), MetaJson) ?? new LocalFileMeta()
-                : new LocalFileMeta();
-        }
-        catch (JsonException)
-        {
-            meta = new LocalFileMeta();
-        }
+        var meta = ReadMeta(metaPath);
 
         // An explicit time wins, then the upload time from the sidecar, then the disk creation
         // time. The date folders come from this value, so an upload from 2026/05/14 keeps
@@ -421,6 +400,21 @@ internal sealed class LocalStore
 
     /// <summary>元数据旁路文件路径：`{file}.meta.json`（与主文件同目录同名）。</summary>
     private static string MetaPathOf(string filePath) => filePath + ".meta.json";
+
+    /// <summary>读取元数据旁路文件；不存在或不是合法 JSON 时返回空元数据。只吞 JsonException，IO 异常照常抛出。</summary>
+    private static LocalFileMeta ReadMeta(string metaPath)
+    {
+        try
+        {
+            return File.Exists(metaPath)
+                ? JsonSerializer.Deserialize<LocalFileMeta>(File.ReadAllText(metaPath), MetaJson) ?? new LocalFileMeta()
+                : new LocalFileMeta();
+        }
+        catch (JsonException)
+        {
+            return new LocalFileMeta();
+        }
+    }
 
     /// <summary>静默删除文件；IO 异常吞掉（并发删同一文件 / 文件被其他进程锁定等），但不吞 OutOfMemory 等致命异常。</summary>
     private static void TryDelete(string path)
